@@ -1,0 +1,11 @@
+namespace VerifDMT
+{
+    public class RepertoiresAppli
+    {
+        public RepertoiresAppli()
+        {
+        }
+
+        public static string Demarrage = System.Windows.Forms.Application.StartupPath + "\\";
+    }
+}
