@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace VerifDMT.Tests
+{
+    public class TestsTransposeRSF2017to2016
+    {
+        #region Outils
+
+        /// <summary>
+        /// Enregistrement du type donné, dont chaque position porte un caractère qui la repère
+        /// </summary>
+        private static string Enregistrement( char type, int longueur )
+        {
+            return type + new string(Enumerable.Range(1, longueur - 1).Select(i => "0123456789abcdefghijklmnopqrstuvwxyz"[i % 36]).ToArray());
+        }
+
+        /// <summary>
+        /// Transpose les lignes comme le bouton Transposer : le formulaire renseigne le Moteur, puis le Moteur est lancé
+        /// </summary>
+        private static string[] Transpose( TransposeRSF2017to2016 form, params string[] lignes )
+        {
+            string fichier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllLines(fichier, lignes);
+            form.Controls["tbFicRsf"].Text = fichier;
+            form.RenseigneMoteur();
+            Assert.True(Moteur.Lancer((RichTextBox)form.Controls["rtbResultTraitement"]));
+            return File.ReadAllLines(fichier + ".fmt2016.txt");
+        }
+
+        #endregion Outils
+
+        [Fact]
+        public void Transposer_CoupeChaqueTypeASaLongueur2016()
+        {
+            string[] lignes = { Enregistrement('A', 202), Enregistrement('B', 155), Enregistrement('C', 152), Enregistrement('H', 112),
+                                Enregistrement('P', 119), Enregistrement('L', 156), Enregistrement('M', 128) };
+            using ( TransposeRSF2017to2016 form = new TransposeRSF2017to2016() ) {
+                string[] resultat = Transpose(form, lignes);
+
+                Assert.Equal(new[] { 174, 124, 126, 97, 104, 141, 113 }, resultat.Select(l => l.Length));
+                Assert.Equal(lignes.Select(l => l.Substring(0, 19)), resultat.Select(l => l.Substring(0, 19)));
+                Assert.EndsWith(lignes[1].Substring(92, 5), resultat[1]);
+                Assert.Equal(lignes[4].Substring(37, 9), resultat[4].Substring(19, 9));
+                Assert.Equal(lignes[5].Substring(37, 9), resultat[5].Substring(19, 9));
+                Assert.Contains("Nombre d'enregistrements : 7", form.Controls["rtbResultTraitement"].Text);
+                Assert.Contains("Nombre d'enregistrements transposés : 7", form.Controls["rtbResultTraitement"].Text);
+            }
+        }
+
+        [Fact]
+        public void Transposer_RecopieLesAutresEnregistrements()
+        {
+            string[] lignes = { Enregistrement('A', 174), Enregistrement('H', 100), "   ", Enregistrement('Z', 50) };
+            using ( TransposeRSF2017to2016 form = new TransposeRSF2017to2016() ) {
+                Assert.Equal(new[] { lignes[0], lignes[1], lignes[3] }, Transpose(form, lignes));
+                Assert.Equal("Nombre d'enregistrements : 3" + Environment.NewLine
+                           + "Nombre d'enregistrements transposés : 0" + Environment.NewLine
+                           + "Nombre d'enregistrement au format 2016 : 1" + Environment.NewLine
+                           + "Nombre d'enregistrement au mauvais format : 1" + Environment.NewLine
+                           + "Nombre d'enregistrement au format inconnu : 1",
+                             form.Controls["rtbResultTraitement"].Text.TrimEnd());
+            }
+        }
+
+        [Fact]
+        public void EffacerVideLeChamp_QuitterFermeLaFenetre()
+        {
+            TransposeRSF2017to2016 form = new TransposeRSF2017to2016();
+            form.Show();
+            form.Controls["tbFicRsf"].Text = "rsf.txt";
+            ((Button)form.Controls["btnEraseRSF"]).PerformClick();
+            Assert.Equal(string.Empty, form.Controls["tbFicRsf"].Text);
+
+            ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems[0].PerformClick();
+            Assert.True(form.IsDisposed);
+        }
+    }
+}
