@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Quatevia.Pmsi.Ini;
 using Xunit;
 
 namespace VerifDMT.Tests
@@ -77,6 +78,21 @@ namespace VerifDMT.Tests
 
             ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems[0].PerformClick();
             Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void IniFile_RemplaceLaValeurEtGardeLesAutres()
+        {
+            IniFile ini = new IniFile(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            ini.Ecrit("Param", "FichierRsf", "a.txt");
+            ini.Ecrit("Param", "Autre", "b");
+            ini.Ecrit("Section2", "FichierRsf", "c.txt");
+            ini.Ecrit("Param", "FichierRsf", "d.txt");
+
+            Assert.Equal("d.txt", ini.Lit("Param", "FichierRsf"));
+            Assert.Equal("b", ini.Lit("Param", "Autre"));
+            Assert.Equal("c.txt", ini.Lit("Section2", "FichierRsf"));
+            Assert.Equal(string.Empty, ini.Lit("Param", "Absente"));
         }
     }
 }
