@@ -313,7 +313,11 @@ namespace VerifDMT
 
         private void cbIni_CheckedChanged( object sender, EventArgs e )
         {
-
+            if ( cbIni.Checked ) {
+                IniFile ini = new IniFile(FichiersAppli.CheminFicIniAppli);
+                tbFicRsf.Text = ini.Lit( Cst.Param.Section.Param, Cst.Param.Element.FichierRsf );
+                tbFicRsfRes.Text = tbFicRsf.Text + ".fmt2016.txt";
+            }
         }
 
 

@@ -94,5 +94,19 @@ namespace VerifDMT.Tests
             Assert.Equal("c.txt", ini.Lit("Section2", "FichierRsf"));
             Assert.Equal(string.Empty, ini.Lit("Param", "Absente"));
         }
+
+        [Fact]
+        public void CaseIni_RelitLeFichierRetenu()
+        {
+            // L'ini du programme, dans un répertoire temporaire, avec le chemin Windows que forme RepertoiresAppli
+            FichiersAppli.CheminFicIniAppli = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName + "\\" + Cst.Param.FicIniAppli;
+            new IniFile(FichiersAppli.CheminFicIniAppli).Ecrit(Cst.Param.Section.Param, Cst.Param.Element.FichierRsf, "/tmp/rsf.txt");
+            using ( TransposeRSF2017to2016 form = new TransposeRSF2017to2016() ) {
+                ((CheckBox)form.Controls["cbIni"]).Checked = true;
+
+                Assert.Equal("/tmp/rsf.txt", form.Controls["tbFicRsf"].Text);
+                Assert.Equal("/tmp/rsf.txt.fmt2016.txt", form.Controls["tbFicRsfRes"].Text);
+            }
+        }
     }
 }
