@@ -42,7 +42,7 @@ static char *LitFichier( const char *chemin )
 static int Egal( const char *debut, const char *fin, const char *nom )
 {
     while ( debut < fin && ( *debut == ' ' || *debut == '\t' ) ) debut++;
-    while ( fin > debut && ( fin[-1] == ' ' || fin[-1] == '\t' || fin[-1] == '\r' ) ) fin--;
+    while ( fin > debut && strchr( " \t\r\n", fin[-1] ) ) fin--;
     return (size_t)( fin - debut ) == strlen( nom ) && strncasecmp( debut, nom, fin - debut ) == 0;
 }
 
