@@ -35,7 +35,7 @@ namespace VerifDMT
 
             try
             {
-                using (StreamReader fichTrRsf = new StreamReader(FichierRsf))
+                using (StreamReader fichTrRsf = new StreamReader(FichierRsf, Encoding.Default))
                 {
                     FichiersAppli.FichierResultat = FichierRsf + ".fmt2016.txt";
                     using (StreamWriter fichRes = new StreamWriter(FichiersAppli.FichierResultat, false, Encoding.Default))

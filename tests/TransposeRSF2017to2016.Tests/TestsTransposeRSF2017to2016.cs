@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Quatevia.Pmsi.Ini;
 using Xunit;
@@ -25,11 +26,11 @@ namespace VerifDMT.Tests
         private static string[] Transpose( TransposeRSF2017to2016 form, params string[] lignes )
         {
             string fichier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllLines(fichier, lignes);
+            File.WriteAllLines(fichier, lignes, Encoding.Default);
             form.Controls["tbFicRsf"].Text = fichier;
             form.RenseigneMoteur();
             Assert.True(Moteur.Lancer((RichTextBox)form.Controls["rtbResultTraitement"]));
-            return File.ReadAllLines(fichier + ".fmt2016.txt");
+            return File.ReadAllLines(fichier + ".fmt2016.txt", Encoding.Default);
         }
 
         #endregion Outils
@@ -38,7 +39,7 @@ namespace VerifDMT.Tests
         public void Transposer_CoupeChaqueTypeASaLongueur2016()
         {
             string[] lignes = { Enregistrement('A', 202), Enregistrement('B', 155), Enregistrement('C', 152), Enregistrement('H', 112),
-                                Enregistrement('P', 119), Enregistrement('L', 156), Enregistrement('M', 128) };
+                                Enregistrement('P', 119), Enregistrement('L', 156), Enregistrement('M', 127) + "é" };
             using ( TransposeRSF2017to2016 form = new TransposeRSF2017to2016() ) {
                 string[] resultat = Transpose(form, lignes);
 
@@ -47,6 +48,7 @@ namespace VerifDMT.Tests
                 Assert.EndsWith(lignes[1].Substring(92, 5), resultat[1]);
                 Assert.Equal(lignes[4].Substring(37, 9), resultat[4].Substring(19, 9));
                 Assert.Equal(lignes[5].Substring(37, 9), resultat[5].Substring(19, 9));
+                Assert.EndsWith("é", resultat[6]);
                 Assert.Contains("Nombre d'enregistrements : 7", form.Controls["rtbResultTraitement"].Text);
                 Assert.Contains("Nombre d'enregistrements transposés : 7", form.Controls["rtbResultTraitement"].Text);
             }
