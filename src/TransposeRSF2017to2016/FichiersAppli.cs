@@ -6,7 +6,7 @@ namespace VerifDMT
         {
         }
 
-        public static string CheminFicIniAppli = RepertoiresAppli.Demarrage + "TransposeRSF2017to2016.ini";
+        public static string CheminFicIniAppli = RepertoiresAppli.Demarrage + Cst.Param.FicIniAppli;
         public static string FichierResultat = RepertoiresAppli.Demarrage + "Resultat.txt";
 
         public class Rsf
