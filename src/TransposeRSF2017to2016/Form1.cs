@@ -16,7 +16,7 @@ namespace VerifDMT
         internal Button btnRSF;
         private TextBox tbFicRsf;
         private MenuStrip menuStrip1;
-        private ToolStripMenuItem aProposToolStripMenuItem;
+        private ToolStripMenuItem fichierToolStripMenuItem;
         private ToolStripMenuItem quitterMnu;
         private Label label1;
         private TextBox tbFicRsfRes;
@@ -59,7 +59,7 @@ namespace VerifDMT
             this.btnLancer = new System.Windows.Forms.Button();
             this.tbFicRsf = new System.Windows.Forms.TextBox();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.aProposToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fichierToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.quitterMnu = new System.Windows.Forms.ToolStripMenuItem();
             this.label1 = new System.Windows.Forms.Label();
             this.tbFicRsfRes = new System.Windows.Forms.TextBox();
@@ -130,20 +130,20 @@ namespace VerifDMT
             // 
             this.menuStrip1.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.aProposToolStripMenuItem});
+            this.fichierToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(848, 25);
             this.menuStrip1.TabIndex = 46;
             this.menuStrip1.Text = "menuStrip1";
             // 
-            // aProposToolStripMenuItem
+            // fichierToolStripMenuItem
             // 
-            this.aProposToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fichierToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.quitterMnu});
-            this.aProposToolStripMenuItem.Name = "aProposToolStripMenuItem";
-            this.aProposToolStripMenuItem.Size = new System.Drawing.Size(57, 21);
-            this.aProposToolStripMenuItem.Text = "Fichier";
+            this.fichierToolStripMenuItem.Name = "fichierToolStripMenuItem";
+            this.fichierToolStripMenuItem.Size = new System.Drawing.Size(57, 21);
+            this.fichierToolStripMenuItem.Text = "Fichier";
             // 
             // quitterMnu
             // 
